@@ -1,0 +1,11 @@
+namespace TorroVia.Core.Enums
+{
+	public enum CleaningDataType
+	{
+		Cache,
+		Cookies,
+		DomCookies,
+		DownloadList,
+		SiteData,
+	}
+}

@@ -1,0 +1,7 @@
+namespace TorroVia.Core.Interfaces
+{
+	public interface IAppSettings
+	{
+		string ProtectedCookieDomains { get; }
+	}
+}

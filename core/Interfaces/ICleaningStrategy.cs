@@ -1,0 +1,10 @@
+using TorroVia.Core.Enums;
+
+namespace TorroVia.Core.Interfaces
+{
+	public interface ICleaningStrategy
+	{
+		CleaningDataType CleaningDataType { get; }
+		bool CleanUp();
+	}
+}

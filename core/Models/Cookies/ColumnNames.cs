@@ -1,0 +1,7 @@
+namespace TorroVia.Core.Models.Cookies
+{
+	public class ColumnNames
+	{
+		public string Host { get; set; }
+	}
+}

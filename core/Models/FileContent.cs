@@ -1,0 +1,7 @@
+namespace TorroVia.Core.Models
+{
+	public class FileContent
+	{
+		public string Content { get; set; }
+	}
+}
