@@ -22,9 +22,9 @@ namespace TorroVia.Chromium.Models
 
         public bool IsExtensionActive(string extensionId)
         {
-            // A missing state defaults to 1, so the extension counts as active. Only a negative
-            // state reads as inactive.
-            return _securePrefs.ReadIntSetting("extensions.settings." + extensionId + ".state", 1) >= 0;
+            // A missing state defaults to 1, so the extension counts as active. The browser writes
+            // state 0 for a disabled extension, so only a state above 0 reads as active.
+            return _securePrefs.ReadIntSetting("extensions.settings." + extensionId + ".state", 1) > 0;
         }
 
         /// <summary>

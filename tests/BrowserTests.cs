@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using TorroVia.Core.Interfaces;
 using Xunit;
 
 namespace Tests
@@ -92,6 +93,27 @@ namespace Tests
 				var hosts = folder.Browser().CookieProvider.GetCookieHosts().OrderBy(host => host);
 
 				Assert.Equal(new[] { "a.com", "b.com", "c.com" }, hosts);
+			}
+		}
+
+		[Fact]
+		public void ReportsAnExtensionInstalledByItsInstallTimeAndActiveUnlessItsStateIsZero()
+		{
+			using (var folder = new BrowserFolder("Default", "Profile 1"))
+			{
+				folder.Write(@"Default/Secure Preferences", "{'extensions':{'settings':{"
+					+ "'on':{'install_time':'1','state':1},'off':{'install_time':'1','state':0},'no_state':{'install_time':'1'}}}}");
+				folder.Write(@"Profile 1/Secure Preferences", "{'extensions':{'settings':{"
+					+ "'off':{'install_time':'1','state':1},'other':{'install_time':'1','state':0}}}}");
+				IBrowserExtensionInfoProvider browser = folder.Browser();
+
+				Assert.True(browser.IsExtensionInstalled("off", false));
+				Assert.False(browser.IsExtensionActive("off", false));
+				Assert.True(browser.IsExtensionActive("on", false));
+				Assert.True(browser.IsExtensionActive("no_state", false));
+				Assert.False(browser.IsExtensionInstalled("other", false));
+				Assert.True(browser.IsExtensionInstalled("other", true));
+				Assert.True(browser.IsExtensionActive("off", true));
 			}
 		}
 
