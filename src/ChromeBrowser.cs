@@ -11,7 +11,7 @@ using System.Collections.Generic;
 namespace TorroVia.Chromium.Models
 {
 	/// <summary>
-	/// Google Chrome. Every member runs from the base constructor, so none reads a field of this
+	/// Google Chrome. The base constructor calls the overrides, so they read no field of this
 	/// class.
 	/// </summary>
 	public class ChromeBrowser : ChromiumBrowserBase
