@@ -6,6 +6,7 @@ using TorroVia.Core.Interfaces;
 using TorroVia.Core.Service;
 using CytaLin.Commons.Interfaces;
 using Microsoft.Win32;
+using System;
 using System.Collections.Generic;
 
 namespace TorroVia.Chromium.Models
@@ -43,11 +44,14 @@ namespace TorroVia.Chromium.Models
 		{
 			foreach (var hive in new[] { RegistryHive.CurrentUser, RegistryHive.LocalMachine })
 			{
-				foreach (var key in new[] { RegistryViewHelper.Get32BitRegistryKey(_uninstallKey, hive), RegistryViewHelper.Get64BitRegistryKey(_uninstallKey, hive) })
+				foreach (var openKey in new Func<string, RegistryHive, RegistryKey>[] { RegistryViewHelper.Get32BitRegistryKey, RegistryViewHelper.Get64BitRegistryKey })
 				{
-					var installLocation = key?.GetValue("InstallLocation");
-					if (installLocation != null)
-						return RemoveInstallPathSuffix(installLocation);
+					using (var key = openKey(_uninstallKey, hive))
+					{
+						var installLocation = key?.GetValue("InstallLocation");
+						if (installLocation != null)
+							return RemoveInstallPathSuffix(installLocation);
+					}
 				}
 			}
 			return string.Empty;

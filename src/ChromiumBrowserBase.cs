@@ -178,6 +178,7 @@ namespace TorroVia.Chromium.Models
 					_log?.Debug($"Suppressed exception determining {_browserType} version.", e);
 				}
 			}
+			browserKeys.ForEach(x => x?.Dispose());
 
 			return browserVersion;
 		}
@@ -389,6 +390,7 @@ namespace TorroVia.Chromium.Models
 					EnableRaisingEvents = true
 				};
 				process.Start();
+				process.Dispose();
 			}
 			catch (Exception e)
 			{

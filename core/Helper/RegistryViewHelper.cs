@@ -15,7 +15,8 @@ namespace TorroVia.Core.Helper
 		{
 			try
 			{
-				return RegistryKey.OpenBaseKey(hive, view).OpenSubKey(subKey);
+				using (var baseKey = RegistryKey.OpenBaseKey(hive, view))
+					return baseKey.OpenSubKey(subKey);
 			}
 			catch
 			{
