@@ -55,6 +55,10 @@ namespace Tests
 				Assert.True(Clean(folder, CleaningDataType.Cookies, new AppSettings { ProtectedCookieDomains = "keep.org,b'ad.net" }));
 				Assert.Equal(new[] { "keep.org", ".keep.org", "www.keep.org", "b'ad.net" }, folder.Sql(@"Default/Cookies", "SELECT host_key FROM cookies"));
 
+				Assert.True(Clean(folder, CleaningDataType.Cookies, new AppSettings()));
+				Assert.Empty(folder.Sql(@"Default/Cookies", "SELECT host_key FROM cookies"));
+
+				folder.Sql(@"Default/Cookies", "INSERT INTO cookies VALUES ('keep.org')");
 				Assert.True(Clean(folder, CleaningDataType.Cookies));
 				Assert.Empty(folder.Sql(@"Default/Cookies", "SELECT host_key FROM cookies"));
 			}

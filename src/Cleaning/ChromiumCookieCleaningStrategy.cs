@@ -31,7 +31,7 @@ namespace TorroVia.Chromium.Models.Cleaning
 		private static string GetCookieWhereClause()
 		{
 			return CookieHelper.BuildWhereClauseFromExcludedDomains(
-				_appSettings?.ProtectedCookieDomains.Split(','),
+				_appSettings?.ProtectedCookieDomains?.Split(','),
 				"host_key");
 		}
 	}
