@@ -340,7 +340,7 @@ namespace TorroVia.Chromium.Models
 					}
 					catch (Exception e)
 					{
-						_log.Error($"Error while reading local state file for {_browserType}", e);
+						_log?.Error($"Error while reading local state file for {_browserType}", e);
 					}
 				}
 				return profiles;

@@ -3,7 +3,9 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using TorroVia.Chromium.Models;
 using TorroVia.Core.Interfaces;
+using TorroVia.Core.Service;
 using Xunit;
 
 namespace Tests
@@ -50,6 +52,9 @@ namespace Tests
 				var profiles = folder.Browser().GetProfiles().Select(profile => $"{profile.Name}:{profile.IsDefault}");
 
 				Assert.Equal(new[] { "Profile 1:True", "Default:False" }, profiles);
+
+				folder.Write("Local State", "{}");
+				Assert.Empty(new ChromeBrowser(null, new RecommendationService()).GetProfiles());
 			}
 		}
 
