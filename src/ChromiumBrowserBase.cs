@@ -321,8 +321,8 @@ namespace TorroVia.Chromium.Models
 						// fail on null.
 						var lastUsedProfile = JsonHelper.GetStringValuefromJson(localStateFile.Content, "profile.last_used") ?? "";
 						var profilesJson = JsonHelper.GetStringValuefromJson(localStateFile.Content, "profile.info_cache");
-						var profileNames = JObject.Parse(profilesJson)?.Children<JProperty>();
-						foreach (var profileName in profileNames.Value)
+						var profileNames = JObject.Parse(profilesJson).Children<JProperty>();
+						foreach (var profileName in profileNames)
 						{
 							try
 							{
